@@ -1,0 +1,7 @@
+namespace LitJson
+{
+	/// <summary>
+	/// Takes no input and returns an IJsonWrapper.
+	/// </summary>
+	public delegate IJsonWrapper WrapperFactory ();
+}
