@@ -28,7 +28,7 @@ public class poserPopupController : MonoBehaviour {
 	}
 
 
-	public void InitPopup(int _curPopupIndex, string _title, string _desc, int _popupType)
+	public void InitPopup(int _curPopupIndex, string _title, string _desc, int _popupType = 0)
 	{
 		this.gameObject.SetActive (true);
 		curIndex = _curPopupIndex;

@@ -19,7 +19,7 @@ public class PoserTapElementController : MonoBehaviour {
 	
 	}
 
-	public void Init(GameObject _parent, string _title, int _index, bool _bSelect, int _type = 0)
+	public void Init(GameObject _parent, string _title, int _index, bool _bSelect = false, int _type = 0)
 	{
 		labelTitle.text = _title;
 		myIndex = _index;

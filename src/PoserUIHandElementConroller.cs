@@ -16,6 +16,7 @@ public class PoserUIHandElementConroller : MonoBehaviour
 
     public bool isProOnly;
     public int myType; // 0 : posepreset // 1 : modelpose // 2 : headProp // 3: mainProp // 4: handPoseAndProp
+    public static class PoserUIType { public const int POSERUIHAND = 4; }
 
     void Start()
     {

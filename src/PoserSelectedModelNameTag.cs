@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The name tag of the selected model. poserMainManager only keeps a reference to it.
+/// </summary>
+public class PoserSelectedModelNameTag : MonoBehaviour {
+}
