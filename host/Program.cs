@@ -22,6 +22,8 @@ public static class Program
 		string line;
 		while (!Runner.Done && (line = Console.ReadLine()) != null)
 			Print(Runner.Execute(line));
+		// The app ends (prefs not yet written reach the disk, as Unity writes them on quit).
+		EngineHost.Reset();
 	}
 
 	static void Print(List<string> lines)

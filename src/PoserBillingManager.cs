@@ -57,8 +57,6 @@ public class PoserBillingManager : MonoBehaviour
 
     void OnPurchaseFlowFinishedAction(UM_PurchaseResult result)
     {
-        UM_InAppPurchaseManager.Client.OnPurchaseFinished -= OnPurchaseFlowFinishedAction;
-
         if (result.isSuccess)
         {
             poserMainManager.instance.SuccessPurchase();

@@ -690,7 +690,7 @@ public class PoserJointSliderController : MonoBehaviour
                 stepSnapDelay = 0.1f;
                 stepSnapValue = 0.0f;
 
-                targetModel.transform.position += targetModel.transform.up * 0.5f;
+                targetModel.transform.position -= targetModel.transform.up * 0.5f;
             }
         }
         else if (sliderXAxis.value > 0.5f)
@@ -706,7 +706,7 @@ public class PoserJointSliderController : MonoBehaviour
                 stepSnapDelay = 0.1f;
                 stepSnapValue = 0.0f;
 
-                targetModel.transform.position -= targetModel.transform.up * 0.5f;
+                targetModel.transform.position += targetModel.transform.up * 0.5f;
             }
         }
 

@@ -1691,12 +1691,11 @@ public class poserMainManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A step is recorded only if the position changed. A pure rotation with the same position is
-    /// not recorded.
+    /// A step is recorded only if the position or the rotation changed.
     /// </summary>
     public void AddWork_MoveModel(int _uniqueID , Vector3 _prevPos, Vector3 _newPos , Vector3 _prevRotation , Vector3 _newRotation )
     {
-		if (_prevPos == _newPos)
+		if (_prevPos == _newPos && _prevRotation == _newRotation)
 			return;
 
         poserWorkHistoryData data = new poserWorkHistoryData();

@@ -21,7 +21,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		static ObscuredPrefs()
 		{
-			EngineHost.ResetHooks += () => { entries = null; loadedFrom = null; };
+			// The app ends: Unity writes the prefs to disk then, as it does on quit.
+			EngineHost.ResetHooks += () => { if (entries != null) Save(); entries = null; loadedFrom = null; };
 		}
 
 		public static void SetInt(string key, int value) { Set(key, 'i', BitConverter.GetBytes(value)); }

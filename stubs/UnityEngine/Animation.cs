@@ -68,6 +68,13 @@ namespace UnityEngine
 			root.rotation = humanPose.bodyRotation;
 			muscles = humanPose.muscles == null ? new float[0] : (float[])humanPose.muscles.Clone();
 		}
+
+		public void GetHumanPose(ref HumanPose humanPose)
+		{
+			humanPose.bodyPosition = root.position;
+			humanPose.bodyRotation = root.rotation;
+			humanPose.muscles = (float[])muscles.Clone();
+		}
 	}
 
 	public sealed class HumanTrait
