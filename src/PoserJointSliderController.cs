@@ -1807,7 +1807,7 @@ public class PoserJointSliderController : MonoBehaviour
     /// </summary>
     public void SetData(int _modelUniqueID, string _nameJoint, GameObject _joint, GameObject _subJoint, GameObject _mirrorJoint, float _subJointYValue, GameObject _mirrorSubJoint, Vector3 _subJointDir)
     {
-        targetJointPrevScale = Vector3.one;
+        targetJointPrevScale = _joint.transform.localScale;
         isScaleParts = false;
 
         buttonStepSnapRot.gameObject.SetActive(false);

@@ -1301,7 +1301,7 @@ public class poserMainManager : MonoBehaviour
         if (myLoadedModelList.Count == 1)
         {
             curSelectedModel = myLoadedModelList[0];
-            SetSelectModel(myUniqueID,true,false);
+            SetSelectModel(myUniqueID,!_bForceUnique,false);
         }
 
         // This step is recorded even on a forced-id load. LoadFile_ProjectData calls

@@ -126,6 +126,17 @@ public class FigureTests : SceneTest
 		Assert.Equal(4, Main.myWorkHitoryList.Count);
 	}
 
+	// Rule: the start values of a drag are the joint's own, so undoing a turn of a scaled hand keeps its scale.
+	[Fact]
+	public void UndoingATurnOfAScaledHandKeepsItsScale()
+	{
+		LoadModel(0);
+		Run("tap highlight_LeftHand", "slide JointSlider.sliderWAxis 0.8 0.5", "tap highlight_LeftArm", "tap highlight_LeftHand");
+		Vector3 scaled = Model.myLeftHandController.transform.localScale;
+		Run("slide JointSlider.sliderXAxis 0.8 0.5", "MainManager UndoWork");
+		Assert.Equal(scaled, Model.myLeftHandController.transform.localScale);
+	}
+
 	// Job 7
 	[Fact]
 	public void ResetJointZeroesItAndMirrorCopiesItOntoThePartner()

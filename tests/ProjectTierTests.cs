@@ -115,7 +115,8 @@ public class ProjectTierTests : SceneTest
 		Pose(Main.myLoadedModelList[0]);
 		AddProp(2);
 		Run("MainManager OnClickChangeMaterial");
-		Camera.main.transform.position = new Vector3(0f, 1f, 5f);
+		Run("drag 300 900 600 800");
+		Vector3 camera = Camera.main.transform.position;
 		SaveSlot(0);
 		NewProject();
 		Camera.main.transform.position = new Vector3(3f, 1f, 5f);
@@ -130,7 +131,7 @@ public class ProjectTierTests : SceneTest
 		Assert.Equal(20f, m.myJointsList[5].transform.localEulerAngles.x, 2);
 		Assert.Equal(5, m.curLeftHandPose);
 		Assert.Equal(1, Main.curMaterial);
-		Near(new Vector3(0f, 1f, 5f), Camera.main.transform.position);
+		Near(camera, Camera.main.transform.position);
 		Assert.Equal(2, Main.myLoadedPropList.Single().propID);
 		Assert.Equal(Text(15), Toast);
 	}
