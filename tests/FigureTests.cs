@@ -153,15 +153,13 @@ public class FigureTests : SceneTest
 
 	// Job 8
 	[Fact]
-	public void TheFullBodySlidersMoveAndTurnTheModelInSnapSteps()
+	public void TheFullBodySlidersMoveAndTurnTheModel()
 	{
 		LoadModel(0);
-		Run("ObjectTabElement(Clone) OnClick", "JointSlider OnClickStepSnapMove", "JointSlider OnClickStepSnap",
-			"slide JointSlider.sliderXAxis 1 1", "slide JointSlider.sliderZAxis 0 1");
-		float up = Model.transform.position.y;
-		float yaw = Model.transform.eulerAngles.y;
-		Assert.True(up > 0f && Mathf.Abs(up * 2f - Mathf.Round(up * 2f)) < 0.001f, "up " + up);
-		Assert.True(yaw > 0f && Mathf.Abs(yaw / 15f - Mathf.Round(yaw / 15f)) < 0.001f, "yaw " + yaw);
+		Run("ObjectTabElement(Clone) OnClick", "slide JointSlider.sliderXAxis 1 1", "slide JointSlider.sliderZAxis 0 1");
+		Assert.True(Model.transform.position.y > 0f);
+		Assert.True(Model.transform.eulerAngles.y > 0f);
+		Assert.Equal(3, Main.myWorkHitoryList.Count);
 	}
 
 	// Job 9

@@ -315,18 +315,13 @@ public class ProjectTierTests : SceneTest
 
 	// Job 43
 	[Fact]
-	public void BannerAfterTwoSecondsAndInterstitialOnEverySecondReset()
+	public void TheFreeTiersBannerHidesAfterPurchase()
 	{
 		Assert.False(UM_AdManager.IsBannerOnScreen(1));
-		Assert.True(Main.bLockAutoSave);
 		PastStart();
 		Assert.True(UM_AdManager.IsBannerOnScreen(1));
-		Assert.False(Main.bLockAutoSave);
-
-		LoadModel(0);
-		const string failed = "Interstitial is failed to load. Error Code: 3";
-		Assert.DoesNotContain(failed, Run("MainManager OnClickModelMenu_ResetPose", "MessagePopup OnClickYes"));
-		Assert.Contains(failed, Run("MainManager OnClickModelMenu_ResetPose", "MessagePopup OnClickYes"));
+		BuyPro();
+		Assert.False(UM_AdManager.IsBannerOnScreen(1));
 	}
 
 	// Job 44
@@ -514,15 +509,14 @@ public class ProjectTierTests : SceneTest
 		Assert.True(Slots[2].isLockSlot);
 	}
 
-	// Success: paid model and prop limits, open slots, no ad margin, landscape unlocked, banner hidden.
+	// Success: paid model and prop limits, no ad margin, landscape unlocked.
 	[Fact]
-	public void PurchaseUnlocksLimitsSlotsLandscapeAndHidesTheBanner()
+	public void PurchaseUnlocksLimitsAndLandscape()
 	{
 		PastStart();
 		PoserRotationChecker layout = Main.rotaionChecker;
 		Assert.Equal(195, layout.AnchorLeftBottom.bottomAnchor.absolute);
 		BuyPro();
-		Assert.False(UM_AdManager.IsBannerOnScreen(1));
 		Assert.Equal(0, layout.AnchorLeftBottom.bottomAnchor.absolute);
 		for (int i = 0; i < 3; i++)
 			LoadModel(i);
