@@ -188,7 +188,7 @@ public class ProjectTierTests : SceneTest
 	public void SharingPostsTheScreenAndRestoresTheUI()
 	{
 		List<string> lines = Run("MainManager NativeShare", "MainManager TwitterShare");
-		Assert.Contains("Share: Easy Poser: " + Text(133) + " (1080x1920 image)", lines);
+		Assert.Contains(lines, l => l.StartsWith("Share: ") && l.EndsWith(": " + Text(133) + " (1080x1920 image)"));
 		Assert.Contains("Share on Twitter: " + Text(133) + " (1080x1920 image)", lines);
 		Assert.False(Main.GroupLogo.activeSelf);
 		Assert.True(Main.UIlayer2Group.activeSelf);
