@@ -223,14 +223,9 @@ public static class Runner
 			p = collider.bounds.center;
 		Camera cam = Camera.main;
 		Vector3 d = p - cam.transform.position;
-		float half = (float)Math.Tan(cam.fieldOfView * Math.PI / 360.0) * Dot(d, cam.transform.forward);
+		float half = (float)Math.Tan(cam.fieldOfView * Math.PI / 360.0) * Vector3.Dot(d, cam.transform.forward);
 		float aspect = (float)Screen.width / Screen.height;
-		return new Vector2(Screen.width / 2f * (1f + Dot(d, cam.transform.right) / (half * aspect)), Screen.height / 2f * (1f + Dot(d, cam.transform.up) / half));
-	}
-
-	static float Dot(Vector3 a, Vector3 b)
-	{
-		return a.x * b.x + a.y * b.y + a.z * b.z;
+		return new Vector2(Screen.width / 2f * (1f + Vector3.Dot(d, cam.transform.right) / (half * aspect)), Screen.height / 2f * (1f + Vector3.Dot(d, cam.transform.up) / half));
 	}
 
 	// Every active label whose text differs from what was last printed for it, then clears the collected lines.

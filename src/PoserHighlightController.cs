@@ -117,12 +117,7 @@ public class PoserHighlightController : MonoBehaviour {
 	{
 		Vector3 d = _world - transform.position;
 		Vector3 s = transform.lossyScale;
-		return new Vector3(Dot(d, transform.right) / Scale(s.x), Dot(d, transform.up) / Scale(s.y), Dot(d, transform.forward) / Scale(s.z));
-	}
-
-	private static float Dot(Vector3 _a, Vector3 _b)
-	{
-		return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z;
+		return new Vector3(Vector3.Dot(d, transform.right) / Scale(s.x), Vector3.Dot(d, transform.up) / Scale(s.y), Vector3.Dot(d, transform.forward) / Scale(s.z));
 	}
 
 	private static float Scale(float _s)

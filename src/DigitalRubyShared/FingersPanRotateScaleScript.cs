@@ -54,7 +54,7 @@ namespace DigitalRubyShared
 			lastTouchPos = pos;
 			Transform cam = Camera.main.transform;
 			Vector3 toObject = transform.position - cam.position;
-			float depth = toObject.x * cam.forward.x + toObject.y * cam.forward.y + toObject.z * cam.forward.z;
+			float depth = Vector3.Dot(toObject, cam.forward);
 			transform.position += (cam.right * delta.x + cam.up * delta.y) * FingersOrbitScript.WorldPerPixel(depth);
 			if (isEnded)
 			{
