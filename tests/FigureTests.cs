@@ -13,11 +13,6 @@ public class FigureTests : SceneTest
 		get { return Main.curSelectedModel; }
 	}
 
-	static string Toast
-	{
-		get { return Main.toastMessageController.labelDesc.text; }
-	}
-
 	static Quaternion Joint(poserModelController model, string name)
 	{
 		return model.GetJointAtName(name).transform.localRotation;
@@ -33,12 +28,6 @@ public class FigureTests : SceneTest
 	{
 		LoadModel(0);
 		Run("tap highlight_LeftArm", "slide JointSlider.sliderXAxis 0.8 0.5");
-	}
-
-	// Opens the prop popup and adds the first figure prop (free slot 1).
-	void AddProp()
-	{
-		Run("MainManager OnClickOpenObjectMode", "PrefabUI_PropsSlot(Clone) OnClickThis", "PropPopup onClickAccept", "PropPopup onClickClose");
 	}
 
 	// The lock state of the slots of a popup's grid (isLock or pro only), in slot order.
@@ -213,7 +202,7 @@ public class FigureTests : SceneTest
 		Assert.Equal(2, Main.myLoadedModelList.Count);
 		Assert.Equal(Main.GetXmlString(116), Toast);
 
-		AddProp();
+		AddProp(1);
 		Run("ObjectTabElement(Clone)#3 OnClick", "MainManager OnClickPropMenu_CopyPaste");
 		Assert.Equal(2, Main.myLoadedPropList.Count);
 		Assert.Equal(Main.myLoadedPropList[0].transform.position + new Vector3(1f, 0f, 0f), Main.myLoadedPropList[1].transform.position);
@@ -224,7 +213,7 @@ public class FigureTests : SceneTest
 	public void DeleteAsksThenRemovesTheModelOrProp()
 	{
 		LoadModel(0);
-		AddProp();
+		AddProp(1);
 		Run("MainManager OnClickModelMenu_DeleteModel");
 		Assert.Equal(2, Main.popupManager.curIndex);
 		Run("MessagePopup OnClickYes");
@@ -242,7 +231,7 @@ public class FigureTests : SceneTest
 	public void TheVisibleToggleHidesAndShowsTheSelection()
 	{
 		LoadModel(0);
-		AddProp();
+		AddProp(1);
 		Run("ObjectTabElement(Clone) OnClick", "ObjectList OnClickVisibleModel");
 		Assert.False(Main.myLoadedModelList[0].gameObject.activeSelf);
 		Run("ObjectTabElement(Clone)#2 OnClick", "ObjectList OnClickVisibleModel");

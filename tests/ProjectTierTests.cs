@@ -19,7 +19,7 @@ public class ProjectTierTests : SceneTest
 	}
 
 	// The toast on screen, or "" when none shows.
-	static string Toast
+	static string ShownToast
 	{
 		get { return Main.toastMessageController.groupToast.activeSelf ? Main.toastMessageController.labelDesc.text : ""; }
 	}
@@ -54,12 +54,6 @@ public class ProjectTierTests : SceneTest
 	void NewProject()
 	{
 		Run("MainManager onClickNewProject", "MessagePopup OnClickYes");
-	}
-
-	// Adds a figure prop (tab 0) from the prop popup.
-	void AddProp(int index)
-	{
-		Run("MainManager OnClickOpenObjectMode", "PropPopup SelectItem " + index, "PropPopup onClickAccept", "PropPopup onClickClose");
 	}
 
 	// Commands whose code may log an error line (a video that was not shown).
@@ -133,7 +127,7 @@ public class ProjectTierTests : SceneTest
 		Assert.Equal(1, Main.curMaterial);
 		Near(camera, Camera.main.transform.position);
 		Assert.Equal(2, Main.myLoadedPropList.Single().propID);
-		Assert.Equal(Text(15), Toast);
+		Assert.Equal(Text(15), ShownToast);
 	}
 
 	// Job 31
@@ -174,7 +168,7 @@ public class ProjectTierTests : SceneTest
 	public void ScreenshotsWriteNormalAndTransparentPictures()
 	{
 		Run("MainManager OnclickTakeScreenShotNormal");
-		Assert.Equal(Text(20), Toast);
+		Assert.Equal(Text(20), ShownToast);
 		Run("MainManager OnClickTakeScreenShotTransparent");
 		Assert.True(Main.floorObject.activeSelf);
 		Assert.True(Main.groupLayer2.activeSelf);
@@ -386,7 +380,7 @@ public class ProjectTierTests : SceneTest
 	public void AnimationButtonSaysComingSoon()
 	{
 		Run("MainManager OnClickOpenAnimationPopup");
-		Assert.Equal(Text(157), Toast);
+		Assert.Equal(Text(157), ShownToast);
 	}
 
 	// A slot's SaveVersion gates what LoadFile_ProjectData reads: 101 the model turn, 102 hair and glasses, 103 hand
@@ -502,9 +496,9 @@ public class ProjectTierTests : SceneTest
 		LoadModel(1);
 		LoadModel(2);
 		Assert.Equal(2, Main.myLoadedModelList.Count);
-		Assert.Equal(Text(116), Toast);
+		Assert.Equal(Text(116), ShownToast);
 		Run("MainManager OnClickModelMenu_Symm");
-		Assert.Equal(Text(121), Toast);
+		Assert.Equal(Text(121), ShownToast);
 		Run("MainManager OnClickSaveProject");
 		Assert.True(Slots[2].isLockSlot);
 	}

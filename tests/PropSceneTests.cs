@@ -10,11 +10,6 @@ using Xunit;
 
 public class PropSceneTests : SceneTest
 {
-	static string Toast
-	{
-		get { return Main.toastMessageController.labelDesc.text; }
-	}
-
 	static PoserJointSliderController Panel
 	{
 		get { return Main.mainJointController; }

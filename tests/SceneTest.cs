@@ -46,6 +46,18 @@ public abstract class SceneTest : IDisposable
 		return EngineHost.AllObjects().First(g => g.activeInHierarchy && g.name == name);
 	}
 
+	// The text of the toast label.
+	protected static string Toast
+	{
+		get { return Main.toastMessageController.labelDesc.text; }
+	}
+
+	// Adds a figure prop (tab 0) from the prop popup.
+	protected void AddProp(int index)
+	{
+		Run("MainManager OnClickOpenObjectMode", "PropPopup SelectItem " + index, "PropPopup onClickAccept", "PropPopup onClickClose");
+	}
+
 	// Marks the paid product owned in the billing stand-in (a test's own call) and runs the purchase flow.
 	protected void BuyPro()
 	{
