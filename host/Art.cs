@@ -207,7 +207,6 @@ public static class Art
 		foreach (JointType t in System.Enum.GetValues(typeof(JointType)))
 		{
 			GameObject hl = Make("highlight_" + t, j[t.ToString()].transform, Vector3.zero);
-			hl.layer = 30;
 			hl.AddComponent<MeshCollider>();
 			GameObject mesh = Make("HighlightMesh", hl.transform, Vector3.zero);
 			mesh.AddComponent<MeshRenderer>().material = glowMat;
