@@ -102,7 +102,10 @@ public static class Scene
 
 		// The list of loaded objects, its name tag and toggles, and the model/prop sub menu.
 		PoserUISelectorController list = Add<PoserUISelectorController>("ObjectList", layer1);
-		list.prefabElement = Fill(Add<poserTabElementController>("ObjectTabElement", templates)).gameObject;
+		// A new entry starts without focus, as the app's prefab does; AddIcon or a selection gives it focus.
+		poserTabElementController element = Fill(Add<poserTabElementController>("ObjectTabElement", templates));
+		element.objFocus.SetActive(false);
+		list.prefabElement = element.gameObject;
 		Fill(list);
 		list.toggleButtonVisible = Control<poserToggleButtonController>("ToggleVisible", list.curSelectInfo.transform, list.gameObject);
 		list.toggleHairPhysics = Control<poserToggleButtonController>("ToggleHairPhysics", list.curSelectInfo.transform, list.gameObject);

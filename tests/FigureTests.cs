@@ -92,7 +92,12 @@ public class FigureTests : SceneTest
 	{
 		LoadModel(0);
 		LoadModel(1);
+		poserTabElementController[] entries = Main.myModels_UISelector.myChildren;
+		Assert.True(entries[0].objFocus.activeSelf);
+		Assert.False(entries[1].objFocus.activeSelf);
 		Run("ObjectTabElement(Clone)#2 OnClick");
+		Assert.False(entries[0].objFocus.activeSelf);
+		Assert.True(entries[1].objFocus.activeSelf);
 		Assert.Equal(2, Model.uniqueID);
 		Assert.Equal(Main.GetXmlString(118), Main.myModels_UISelector.labelSelectModelName.text);
 		Assert.True(Main.myModels_UISelector.toggleButtonVisible.isOn);

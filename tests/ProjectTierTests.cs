@@ -167,7 +167,7 @@ public class ProjectTierTests : SceneTest
 	[Fact]
 	public void ScreenshotsWriteNormalAndTransparentPictures()
 	{
-		Run("MainManager OnclickTakeScreenShotNormal");
+		Run("MainManager OnClickCameraMode", "MainManager OnclickTakeScreenShotNormal");
 		Assert.Equal(Text(20), ShownToast);
 		Run("MainManager OnClickTakeScreenShotTransparent");
 		Assert.True(Main.floorObject.activeSelf);
@@ -240,6 +240,12 @@ public class ProjectTierTests : SceneTest
 		Assert.Equal(ShadowQuality.All, QualitySettings.shadows);
 		Assert.Equal(5f, o.sliderPower);
 		Assert.Equal(1.7f, o.sliderAcce);
+
+		// A slider left at its end shows its value after a relaunch.
+		Run("slide OptionFOV.slider 1 0.1", "MenuPopup OnClickCloseSubDepth", "quit");
+		Restart();
+		Run("MainManager OnClickOpenMenu", "MenuPopup OnClickSetup");
+		Assert.Equal("60.00", Find("OptionFOV").GetComponent<PoserOptionSliderController>().labelValue.text);
 	}
 
 	// Job 38

@@ -1,4 +1,4 @@
-// Stand-ins for NGUI's UIWidgetContainer, UIProgressBar and UISlider: a value 0..1 whose change runs onChange; nothing is drawn.
+// Stand-ins for NGUI's UIWidgetContainer, UIProgressBar and UISlider: a value 0..1 whose change (and start) runs onChange; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,6 +23,12 @@ public class UIProgressBar : UIWidgetContainer
 			mValue = v;
 			EventDelegate.Execute(onChange);
 		}
+	}
+
+	// As NGUI, onChange also runs once when the slider starts.
+	protected void Start()
+	{
+		EventDelegate.Execute(onChange);
 	}
 }
 
