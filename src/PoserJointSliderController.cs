@@ -202,17 +202,35 @@ public class PoserJointSliderController : MonoBehaviour
         return false;
     }
     /// <summary>
-    /// Captures the model's transform as the undo baseline. This only happens in model-mover mode
-    /// and does nothing otherwise.
+    /// Captures the undo baseline of the object on the panel: the model in model-mover mode, else
+    /// the prop, the light or the joint. Hand props record no history. A hidden panel takes its
+    /// baseline when it is shown again.
     /// </summary>
     public void SetOldPosition()
     {
+        if (isAlive() == false)
+            return;
+
         if (isModelMover)
         {
             prevPositionValue = targetModel.transform.position;
             prevRotationValue = targetModel.transform.eulerAngles;
         }
-        
+        else if (isGlobalPropMode)
+        {
+            prevPositionValue = targetJoint.transform.position;
+            prevScaleValue = targetJoint.transform.localScale;
+            prevRotationValue = targetJoint.transform.eulerAngles;
+        }
+        else if (isLightMode)
+        {
+            prevLightValue = targetJoint.transform.localEulerAngles;
+        }
+        else if (isHandPropMode == false)
+        {
+            RefreshPrevValue(targetJoint.transform.localRotation, targetSubJoint != null ? targetSubJoint.transform.localRotation : Quaternion.identity);
+            targetJointPrevScale = targetJoint.transform.localScale;
+        }
     }
 
     /// <summary>
@@ -2150,6 +2168,7 @@ public class PoserJointSliderController : MonoBehaviour
                 poserMainManager.instance.endRotProp(curSelectedProp_UniqueID, prevRotationValue, Vector3.zero);
             }
 
+            SetOldPosition();
             return;
         }
 
@@ -2221,6 +2240,8 @@ public class PoserJointSliderController : MonoBehaviour
                 poserMainManager.instance.SetHandPoseInstant(poserMainManager.instance.curSelectedHandSide, 0);
             }
         }
+
+        SetOldPosition();
     }
 
     public void OnClickResetCameraLeft()

@@ -937,6 +937,9 @@ public class poserMainManager : MonoBehaviour
 
             default:break;
         }
+
+        // The next slider drag starts from where this step left the object on the panel.
+        mainJointController.SetOldPosition();
     }
 
 	public int GetModelType( int _uniqueID )
@@ -2276,6 +2279,7 @@ public class poserMainManager : MonoBehaviour
 			curSelectedModel.SetDefaultPose();
 			curSelectedModel.SelectAll(false);
 			curSelectedModel.ShowJointHighlight();
+			mainJointController.SetOldPosition();
 
 			if (IsPurchaseUser() == false)
 			{

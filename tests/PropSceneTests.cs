@@ -81,7 +81,7 @@ public class PropSceneTests : SceneTest
 	{
 		IEnumerable<string> models = Main.myLoadedModelList.OrderBy(m => m.uniqueID).Select(m => "model " + m.uniqueID + " type " + m.modelID + " "
 			+ V(m.transform.position) + Q(m.transform.rotation) + " hair " + m.EquipHairType + " hands " + m.curLeftHandPose + "/" + m.curRightHandPose
-			+ " arm " + Q(m.GetJointAtName("Rot_LeftArm").transform.localRotation));
+			+ " arm " + Q(m.GetJointAtName("Rot_LeftArm").transform.localRotation) + " hand " + V(m.myLeftHandController.transform.localScale));
 		IEnumerable<string> props = Main.myLoadedPropList.OrderBy(p => p.uniqueID).Select(p => "prop " + p.uniqueID + " " + p.propCategory + "/" + p.propID + " "
 			+ V(p.transform.position) + V(p.transform.localScale) + Q(p.transform.rotation));
 		return string.Join("; ", models.Concat(props)) + "; lights " + Q(Light.rotation) + Q(Main.lightBack.transform.rotation);
@@ -360,6 +360,28 @@ public class PropSceneTests : SceneTest
 			Run("MainManager RedoWork");
 			Assert.Equal(states[i], State());
 		}
+	}
+
+	// Rule: after a reset, a pose reset or an undo, the next drag is a step of its own that starts where the object on the panel is.
+	[Theory]
+	[InlineData("tap highlight_LeftArm", "sliderXAxis", "JointSlider OnClickResetJoint")]
+	[InlineData("tap highlight_LeftArm", "sliderXAxis", "MainManager OnClickOpenModelMenu|MainManager OnClickModelMenu_ResetPose|MessagePopup OnClickYes")]
+	[InlineData("tap highlight_LeftHand", "sliderWAxis", "MainManager UndoWork")]
+	[InlineData("MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick", "sliderXAxis", "MainManager UndoWork")]
+	[InlineData("MainManager OnClickControlLight", "sliderXAxis", "MainManager UndoWork")]
+	[InlineData("ObjectTabElement(Clone) OnClick", "sliderWAxis", "MainManager UndoWork")]
+	public void TheNextDragStartsWhereTheObjectOnThePanelIs(string select, string slider, string between)
+	{
+		LoadModel(0);
+		Run(select.Split('|'));
+		Run("slide JointSlider." + slider + " 0.9 0.5");
+		Run(between.Split('|'));
+		string before = State();
+		int cursor = Main.curHistoryCursor;
+		Run("slide JointSlider." + slider + " 0.1 0.5");
+		Assert.Equal(cursor + 1, Main.curHistoryCursor);
+		Run("MainManager UndoWork");
+		Assert.Equal(before, State());
 	}
 
 	// Rule: the history keeps the last 50 steps.
