@@ -245,7 +245,7 @@ public class ProjectTierTests : SceneTest
 		Run("slide OptionFOV.slider 1 0.1", "MenuPopup OnClickCloseSubDepth", "quit");
 		Restart();
 		Run("MainManager OnClickOpenMenu", "MenuPopup OnClickSetup");
-		Assert.Equal("60.00", Find("OptionFOV").GetComponent<PoserOptionSliderController>().labelValue.text);
+		Assert.Equal("60.00", Main.mainPopupManager.controlFOV.labelValue.text);
 	}
 
 	// Job 38
