@@ -396,6 +396,7 @@ public class poserMainManager : MonoBehaviour
 				// resetGlobalPropAll pairs it with identity rotation and unit scale, which matches
 				// what was applied here.
 				AddWork_PropReset( curSelectedProp.uniqueID , curSelectedProp.propCategory , curSelectedProp.propID , prev_pos , prev_scale , prev_rotate , curSelectedProp.gameObject.transform.localPosition );
+				mainJointController.SetOldPosition();
 
 			}
 
@@ -1381,6 +1382,7 @@ public class poserMainManager : MonoBehaviour
 		if (_bAddWorkHistory)
 		{
 			AddWork_ModelMirror(_uniqueID);
+			mainJointController.SetOldPosition();
 		}
     }
 
@@ -2835,6 +2837,7 @@ public class poserMainManager : MonoBehaviour
 				AddWork_MoveGlobalProp( curSelectedProp.uniqueID , prevMoveModelPos , curSelectedProp.transform.position );
 			}
 		}
+		mainJointController.SetOldPosition();
 	}
 
 	private Vector3	   prevMoveModelPos;
@@ -3587,6 +3590,7 @@ public class poserMainManager : MonoBehaviour
     public void AcceptModelPreset()
     {
         this.AddWork_PresetChange( this.curSelectedModel.uniqueID, this.currentModelDataBuffer , this.curSelectedModel);
+		mainJointController.SetOldPosition();
 		SaveFile_AutoWorks();
 	}
 

@@ -370,8 +370,15 @@ public class PropSceneTests : SceneTest
 	[InlineData("MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick", "sliderXAxis", "MainManager UndoWork")]
 	[InlineData("MainManager OnClickControlLight", "sliderXAxis", "MainManager UndoWork")]
 	[InlineData("ObjectTabElement(Clone) OnClick", "sliderWAxis", "MainManager UndoWork")]
-	public void TheNextDragStartsWhereTheObjectOnThePanelIs(string select, string slider, string between)
+	[InlineData("ObjectTabElement(Clone) OnClick", "sliderWAxis", "MainManager OnClickChangeWorkMode|drag 100 300 300 300 2")]
+	[InlineData("MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick", "sliderXAxis", "MainManager OnClickChangeWorkMode|drag 100 300 300 300 2")]
+	[InlineData("MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick", "sliderYAxis", "MainManager ResetAllWork")]
+	[InlineData("tap highlight_LeftArm", "sliderXAxis", "MainManager OnClickOpenModelPresetPopup|PrefabUI_ModelPoseSlot(Clone)#2 OnClickThis|BodyPresetPopup onClickClose")]
+	[InlineData("tap highlight_LeftArm", "sliderXAxis", "MainManager OnClickModelMenu_Symm", true)]
+	public void TheNextDragStartsWhereTheObjectOnThePanelIs(string select, string slider, string between, bool pro = false)
 	{
+		if (pro)
+			BuyPro();
 		LoadModel(0);
 		Run(select.Split('|'));
 		Run("slide JointSlider." + slider + " 0.9 0.5");
