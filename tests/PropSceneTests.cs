@@ -362,17 +362,20 @@ public class PropSceneTests : SceneTest
 		}
 	}
 
-	// Rule: after a reset, a pose reset or an undo, the next drag is a step of its own that starts where the object on the panel is.
+	// Adds a figure prop beside the model and puts it on the panel.
+	const string SelectProp = "MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick";
+
+	// Rule: after a reset, a pose reset, an undo, a two-finger move, a prop reset, a body preset or a mirror, the next drag is a step of its own that starts where the object on the panel is.
 	[Theory]
 	[InlineData("tap highlight_LeftArm", "sliderXAxis", "JointSlider OnClickResetJoint")]
 	[InlineData("tap highlight_LeftArm", "sliderXAxis", "MainManager OnClickOpenModelMenu|MainManager OnClickModelMenu_ResetPose|MessagePopup OnClickYes")]
 	[InlineData("tap highlight_LeftHand", "sliderWAxis", "MainManager UndoWork")]
-	[InlineData("MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick", "sliderXAxis", "MainManager UndoWork")]
+	[InlineData(SelectProp, "sliderXAxis", "MainManager UndoWork")]
 	[InlineData("MainManager OnClickControlLight", "sliderXAxis", "MainManager UndoWork")]
 	[InlineData("ObjectTabElement(Clone) OnClick", "sliderWAxis", "MainManager UndoWork")]
 	[InlineData("ObjectTabElement(Clone) OnClick", "sliderWAxis", "MainManager OnClickChangeWorkMode|drag 100 300 300 300 2")]
-	[InlineData("MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick", "sliderXAxis", "MainManager OnClickChangeWorkMode|drag 100 300 300 300 2")]
-	[InlineData("MainManager OnClickOpenObjectMode|PropPopup SelectItem 1|PropPopup onClickAccept|PropPopup onClickClose|ObjectTabElement(Clone)#2 OnClick", "sliderYAxis", "MainManager ResetAllWork")]
+	[InlineData(SelectProp, "sliderXAxis", "MainManager OnClickChangeWorkMode|drag 100 300 300 300 2")]
+	[InlineData(SelectProp, "sliderYAxis", "MainManager ResetAllWork")]
 	[InlineData("tap highlight_LeftArm", "sliderXAxis", "MainManager OnClickOpenModelPresetPopup|PrefabUI_ModelPoseSlot(Clone)#2 OnClickThis|BodyPresetPopup onClickClose")]
 	[InlineData("tap highlight_LeftArm", "sliderXAxis", "MainManager OnClickModelMenu_Symm", true)]
 	public void TheNextDragStartsWhereTheObjectOnThePanelIs(string select, string slider, string between, bool pro = false)
