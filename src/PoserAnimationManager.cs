@@ -43,6 +43,7 @@ public class PoserAnimationManager : MonoBehaviour
 
     public void Init(Animator animator, string name)
     {
+        anim = animator;
         currentStateName = name;
 
         PlayAnim();
@@ -90,7 +91,7 @@ public class PoserAnimationManager : MonoBehaviour
             //UI에 애니메이션 실행 시간 및 구간 표시
             if (!isStop)
             {
-                normalizedTime = anim.GetCurrentAnimatorStateInfo(0).normalizedTime;
+                normalizedTime = anim.GetCurrentAnimatorStateInfo(0).normalizedTime * curAnimLength;
                 if (!AnimatorIsPlaying())
                 {
                     anim.Play(currentStateName, 0, 0);

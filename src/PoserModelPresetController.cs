@@ -69,12 +69,13 @@ public class PoserModelPresetController : MonoBehaviour
 
 	public void Init()
 	{
-		// Only the joint list is reset here. Twist and finger lists keep their contents, so
-		// calling Init again appends duplicates to them.
+		// All three lists are reset, so calling Init again collects each joint once.
 		if (myJoints.Count != 0)
 		{
 			myJoints.Clear();
 		}
+		myTwistJoints.Clear();
+		myFingerJoints.Clear();
 		myJoints.Add(Rot_Hip);
 		FindAllChild(Rot_Hip);
 	}

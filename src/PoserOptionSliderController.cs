@@ -29,9 +29,9 @@ public class PoserOptionSliderController : MonoBehaviour
 		myParent = _parent;
 		myID = _id;
 		labelName.text = _name;
-		// This shows the previous curValue, not _cur; OnValueChange overwrites the label once the
-		// slider value is assigned below.
-		labelValue.text = string.Format( "{0:F1}", curValue );
+		// The label shows _cur at once, as OnValueChange would: a slider already at its new
+		// position raises no change.
+		labelValue.text = string.Format( "{0:F2}", _cur );
 
 		float bottomFromZero = _max - _min;
 		float curFormZero = _cur - _min;

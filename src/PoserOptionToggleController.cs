@@ -26,7 +26,7 @@ public class PoserOptionToggleController : MonoBehaviour
 	public void Init ( GameObject _parent, int _id, string _title, int _count, int _cur, List<string> listElements )
 	{
 		if ( myElementStrList.Count > 0)
-			myElementStrList.Clear();
+			myElementStrList = new List<string>();
 
 		myID = _id;
 		myParent = _parent;

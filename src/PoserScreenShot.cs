@@ -105,7 +105,7 @@ public class PoserScreenShot : MonoBehaviour {
             Debug.Log("Ekkor");
         }
 
-        if (loadArray != null)
+        if (loadArray != null && loadArray.Length > 0)
         {
             // LoadImage replaces the 200x200 size with the stored image's size.
             Texture2D loadTexture2 = new Texture2D(texW, texH, TextureFormat.RGB24, false);

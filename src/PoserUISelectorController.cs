@@ -91,7 +91,7 @@ public class PoserUISelectorController : MonoBehaviour
     {
         for (int i = 0; i < myChildren.Length; i++)
         {
-            if (myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == 0)
+            if (myChildren[i] != null && myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == 0)
             {
                 myChildren[i].Init(this, 0, _type, _uniqueID);
                 break;
@@ -179,6 +179,8 @@ public class PoserUISelectorController : MonoBehaviour
     {
         for (int i=0;i< myChildren.Length; i++)
         {
+            if (myChildren[i] == null)
+                continue;
             Destroy(myChildren[i].gameObject);
             myChildren[i] = null;
         }
@@ -189,7 +191,7 @@ public class PoserUISelectorController : MonoBehaviour
     {
         for (int i = 0; i < myChildren.Length; i++)
         {
-            if (myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category)
+            if (myChildren[i] != null && myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category)
             {
                 Destroy(myChildren[i].gameObject);
                 myChildren[i] = null;
@@ -231,6 +233,8 @@ public class PoserUISelectorController : MonoBehaviour
     {
         for (int i = 0; i < myChildren.Length; i++)
         {
+            if (myChildren[i] == null)
+                continue;
             if (myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category)
             {
                 myChildren[i].SetFocus(true);

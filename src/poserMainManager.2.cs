@@ -1223,7 +1223,7 @@ public class poserMainManager : MonoBehaviour
         myLoadedPropList.Add(newProp.GetComponent<poserPropController>());
         myModels_UISelector.AddIcon(1, propSource.propID , updateUniqueID);
 
-        return null;
+        return newProp;
     }
 
 	/// <summary>
@@ -3192,6 +3192,7 @@ public class poserMainManager : MonoBehaviour
 		Destroy(tex);
 
         byte[] byteScreenShotArray = resize.EncodeToPNG();
+        Destroy(resize);
         CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetByteArray(_slotID + "_SaveSlotThumbImage", byteScreenShotArray);
         byteScreenShotArray = null;
 

@@ -73,10 +73,9 @@ public class poserModelController : MonoBehaviour
 
 	public void DestroyHighlightAndCollider()
 	{
-		// Both halves of this test check bodyRendererBox, so bodyRenderer plays no part in it.
-		// When there is no box renderer the whole skeleton under RootHip is hidden and nothing is
-		// destroyed.
-		if (bodyRendererBox == null && bodyRendererBox == null)
+		// When there is neither a body nor a box renderer the whole skeleton under RootHip is
+		// hidden and nothing is destroyed.
+		if (bodyRenderer == null && bodyRendererBox == null)
 		{
 			RootHip.SetActive(value: false);
 			return;

@@ -87,7 +87,7 @@ public class poserSaveSlotElementController : MonoBehaviour
 		
 		byte[] imgArray = ObscuredPrefs.GetByteArray(string.Format("{0}_SaveSlotThumbImage", slotID), 0, 0);
 
-		if (imgArray != null)
+		if (imgArray != null && imgArray.Length > 0)
 		{
 			// LoadImage resizes the texture to the stored image's own size, so 170x170 is only the
 			// initial size.

@@ -229,6 +229,17 @@ public class FigureTests : SceneTest
 		Run("MessagePopup OnClickYes");
 		Assert.Empty(Main.myLoadedPropList);
 		Assert.DoesNotContain(EngineHost.AllObjects(), g => g.name == "ObjectTabElement(Clone)");
+
+		// A delete, then a selection and a second delete in the same frame, before the list is rebuilt.
+		LoadModel(0);
+		LoadModel(1);
+		Main.SetSelectModel(Main.myLoadedModelList[0].uniqueID, false, true);
+		Main.OnPopupMessageYes(2);
+		Main.SetSelectModel(Main.myLoadedModelList[0].uniqueID, false, true);
+		Main.OnPopupMessageYes(2);
+		Run("wait 0.02");
+		Assert.Empty(Main.myLoadedModelList);
+		Assert.DoesNotContain(EngineHost.AllObjects(), g => g.name == "ObjectTabElement(Clone)");
 	}
 
 	// Job 14

@@ -246,6 +246,12 @@ public class ProjectTierTests : SceneTest
 		Restart();
 		Run("MainManager OnClickOpenMenu", "MenuPopup OnClickSetup");
 		Assert.Equal("60.00", Main.mainPopupManager.controlFOV.labelValue.text);
+
+		// A toggle set up twice with the same list leaves the caller's list whole.
+		List<string> onOff = new List<string> { "Off", "On" };
+		Main.mainPopupManager.controlShadow.Init(Main.mainPopupManager.gameObject, 1, "", 2, 1, onOff);
+		Main.mainPopupManager.controlShadow.Init(Main.mainPopupManager.gameObject, 1, "", 2, 1, onOff);
+		Assert.Equal(2, onOff.Count);
 	}
 
 	// Job 38
@@ -343,6 +349,15 @@ public class ProjectTierTests : SceneTest
 		Run("slide AnimationTest.speedSlider 0.05 0.02", "AnimationTest OnClickPlayAndStopButton");
 		Assert.False(player.isStop);
 		Assert.Equal(0.1f, player.anim.speed, 3);
+
+		// A 4 s clip: after 1 s the slider stands at a quarter, and at its end the clip starts again.
+		Run("slide AnimationTest.speedSlider 1 0.02");
+		player.anim.clipLength = 4f;
+		player.PlayAnim();
+		Run("wait 1");
+		Assert.InRange(player.slider.value, 0.2f, 0.3f);
+		Run("wait 3.5");
+		Assert.InRange(player.anim.GetCurrentAnimatorStateInfo(0).normalizedTime, 0f, 0.2f);
 	}
 
 	// Job 45
